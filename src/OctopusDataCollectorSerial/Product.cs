@@ -92,7 +92,7 @@ namespace EVRAFEN
                 ASCIIEncoding ascii = new ASCIIEncoding();
                 if (wfo.data.Length > 1)
                 {
-                    version = ascii.GetString(wfo.data, 1, wfo.data.Length - 1);
+                    version = ascii.GetString(wfo.data, 1, wfo.data.Length - 2);
                 }
                 return true;
             }

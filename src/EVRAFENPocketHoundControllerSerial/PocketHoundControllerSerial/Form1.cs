@@ -152,5 +152,22 @@ namespace PocketHoundControllerSerial
             buttonLoggingOn.Enabled = true;
             buttonBrowse.Enabled = true;
         }
+        private void DataHandler(byte[] packet)
+        {
+            if ((packet[0] == (byte)EVRAFEN.Product.CommandIDs.SET_AUDIO_UPLOAD) && (packet.Length > 2))
+            {
+                fileMutex.WaitOne();
+                if (buttonLoggingOff.Enabled == true)
+                {
+                    string[] values = new string[packet.Length - 2];
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        values[i] = packet[i + 1].ToString();
+                    }
+                    System.IO.File.AppendAllText(labelFileName.Text, String.Join("\t", values) + Environment.NewLine);
+                }
+                fileMutex.ReleaseMutex();
+            }
+        }
     }
 }
