@@ -72,6 +72,33 @@ namespace EVRAFEN
                 packetCount = 0;
                 serialPort.DataReceived += receiveData;
                 serialPort.Open();
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    // Mono never raises DataReceived, so poll the port instead
+                    SerialPort port = serialPort;
+                    Thread receiveThread = new Thread(delegate ()
+                    {
+                        try
+                        {
+                            while (port.IsOpen == true)
+                            {
+                                if (port.BytesToRead > 0)
+                                {
+                                    ReceiveData(port, null);
+                                }
+                                else
+                                {
+                                    Thread.Sleep(5);
+                                }
+                            }
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    });
+                    receiveThread.IsBackground = true;
+                    receiveThread.Start();
+                }
             }
             catch (Exception ex)
             {
