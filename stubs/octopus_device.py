@@ -13,7 +13,7 @@ import sys
 import tty
 
 DC1, DC2, DC3, DC4 = 0x11, 0x12, 0x13, 0x14
-GET_VERSION, GET_SERIAL_NUMBER, SET_AUDIO_UPLOAD = 0x01, 0x02, 0x08
+GET_VERSION, GET_SERIAL_NUMBER, SET_AUDIO_UPLOAD, SET_SERIAL_NUMBER = 0x01, 0x02, 0x08, 0x20
 
 
 def frame(payload):
@@ -79,8 +79,13 @@ def main():
                 os.write(master, frame(bytes([command]) + args.version.encode("ascii")))
             elif command == GET_SERIAL_NUMBER:
                 os.write(master, frame(bytes([command]) + args.serial.ljust(8).encode("ascii")[:8]))
+            elif command == SET_SERIAL_NUMBER:
+                args.serial = packet[1:9].decode("ascii")
+                os.write(master, frame(bytes([command])))
             elif command == SET_AUDIO_UPLOAD:
                 os.write(master, frame(bytes([command])))
+                if packet[1:2] != b"\x01":
+                    continue
                 with open(args.datafile) as records:
                     for line in records:
                         if line.split():

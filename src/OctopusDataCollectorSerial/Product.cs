@@ -10,16 +10,16 @@ namespace EVRAFEN
         {
             GET_VERSION = 0x01,
             GET_SERIAL_NUMBER = 0x02,
-            CHANGE_MODE = 0x0C,
+            CHANGE_MODE = 0x03,
             UNLOCK = 0x05,
             GET_LESCAN_THRESHOLD = 0x06,
             SET_LESCAN_THRESHOLD = 0x07,
-            GET_RISING_DELAY = 0x58,
+            GET_RISING_DELAY = 0x08,
             SET_RISING_DELAY = 0x09,
             GET_FALLING_DELAY = 0x0A,
             SET_FALLING_DELAY = 0x0B,
             SET_REPORTING = 0x0C,
-            GET_BT_SCAN_MODE = 0xFD,
+            GET_BT_SCAN_MODE = 0x0D,
             SET_BT_SCAN_MODE = 0x0E,
             RESET_CLEAR = 0x0F,
             REPORT = 0x11,
@@ -270,7 +270,7 @@ namespace EVRAFEN
 
         public bool Set_Audio_Upload(bool On)
         {
-            byte[] packet = { (byte)CommandIDs.SET_AUDIO_UPLOAD };
+            byte[] packet = { (byte)CommandIDs.SET_AUDIO_UPLOAD, (byte)(On ? 1 : 0) };
             WaitForObject wfo;
             wfo = SetWaitForEvent((byte)CommandIDs.SET_AUDIO_UPLOAD);
             Send_Packet(packet);
@@ -630,7 +630,7 @@ namespace EVRAFEN
         {
 
             ASCIIEncoding ascii = new ASCIIEncoding();
-            byte[] b = ascii.GetBytes(serialNumber);
+            byte[] b = ascii.GetBytes(serialNumber.PadRight(8));
             byte[] packet = new byte[1 + 8];
             int packetIndex = 0;
             packet[packetIndex++] = (byte)CommandIDs.SET_SERIAL_NUMBER;

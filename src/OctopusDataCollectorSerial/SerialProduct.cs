@@ -102,6 +102,7 @@ namespace EVRAFEN
             }
             catch (Exception ex)
             {
+                serialPort = null;
                 MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
@@ -278,7 +279,10 @@ namespace EVRAFEN
             }
             buffer[j++] = DC1;
             buffer[j++] = DC3;
-            serialPort.Write(buffer, 0, j);
+            if (IsOpen() == true)
+            {
+                serialPort.Write(buffer, 0, j);
+            }
         }
 
         public virtual void ProductCommandHandler(byte[] packet)

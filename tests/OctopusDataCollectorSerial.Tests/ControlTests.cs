@@ -30,6 +30,12 @@ namespace OctopusDataCollectorSerial.Tests
             Assert.Equal(Color.FromArgb(255, 0, 0, 255), bitmap.GetPixel(180, 140));
             Assert.Equal(Color.FromArgb(255, 255, 0, 0), bitmap.GetPixel(180, 212));
             Assert.Equal(Color.FromArgb(255, 255, 0, 255), bitmap.GetPixel(180, 68));
+
+            graph.points = new GraphControl.GraphPoint[] { new GraphControl.GraphPoint(0, 5), null, new GraphControl.GraphPoint(5, 5), new GraphControl.GraphPoint(10, 5) };
+            graph.points1 = new GraphControl.GraphPoint[] { new GraphControl.GraphPoint(0, 7), null, new GraphControl.GraphPoint(5, 7), new GraphControl.GraphPoint(10, 7) };
+            bitmap = Draw(graph);
+            Assert.Equal(Color.FromArgb(255, 0, 0, 255), bitmap.GetPixel(240, 140));
+            Assert.Equal(Color.FromArgb(255, 0, 255, 0), bitmap.GetPixel(240, 92));
         }
 
         [Fact]

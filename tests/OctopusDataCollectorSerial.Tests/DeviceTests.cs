@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using EVRAFEN;
 using PocketHoundControllerSerial;
@@ -58,6 +59,24 @@ namespace OctopusDataCollectorSerial.Tests
             typeof(Form1).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
+        private static bool CloseErrorBox()
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 5000)
+            {
+                foreach (Form box in Application.OpenForms)
+                {
+                    if (box.Text == "Error")
+                    {
+                        box.Invoke((MethodInvoker)box.Close);
+                        return true;
+                    }
+                }
+                Thread.Sleep(20);
+            }
+            return false;
+        }
+
         [Fact]
         public void OpenReadsVersionAndSerialNumberAndCloseClosesThePort()
         {
@@ -71,8 +90,17 @@ namespace OctopusDataCollectorSerial.Tests
                 Assert.Equal("1.0.3", version);
                 Assert.True(product.Get_Serial_Number(out serialNumber));
                 Assert.Equal("OCT00042", serialNumber);
+                Assert.True(product.Set_Serial_Number("OCT7"));
+                Assert.True(product.Get_Serial_Number(out serialNumber));
+                Assert.Equal("OCT7", serialNumber);
                 product.Close();
                 Assert.False(product.IsOpen());
+
+                Task<bool> closer = Task.Run(() => CloseErrorBox());
+                Assert.False(product.Open(device.Link + "-missing", 57600));
+                Assert.True(closer.Result);
+                Assert.False(product.IsOpen());
+                Assert.False(product.Get_Version(out version));
             }
         }
 
@@ -102,6 +130,12 @@ namespace OctopusDataCollectorSerial.Tests
                 Assert.True(product.Set_Audio_Upload(true));
                 Thread.Sleep(500);
                 Assert.Equal(expected.Length, File.ReadAllLines(file).Length);
+
+                Member<Label>(form, "labelFileName").Text = Path.Combine(file + "-missing", "data.xls");
+                Click(form, "buttonLoggingOn_Click");
+                Assert.True(CloseErrorBox());
+                Assert.True(Member<Button>(form, "buttonLoggingOn").Enabled);
+                Assert.False(Member<Button>(form, "buttonLoggingOff").Enabled);
                 product.Close();
             }
             File.Delete(file);

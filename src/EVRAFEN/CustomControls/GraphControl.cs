@@ -184,7 +184,7 @@ namespace EVRAFEN {
                 {
                     int len = points.Length;
                     for (int index = 1; index < len; index++) {
-                        if (points[index] != null) {
+                        if ((points[index - 1] != null) && (points[index] != null)) {
                             Point from = new Point(
                                 (int)((points[index - 1].X - XMin) * xScale + xOrigin),
                                 (int)(yOrigin - (points[index - 1].Y - YMin) * yScale));
@@ -207,7 +207,7 @@ namespace EVRAFEN {
                 {
                     int len = points1.Length;
                     for (int index = 1; index < len; index++) {
-                        if (points1[index] != null) {
+                        if ((points1[index - 1] != null) && (points1[index] != null)) {
                             Point from = new Point(
                                 (int)((points1[index - 1].X - XMin) * xScale + xOrigin),
                                 (int)(yOrigin - (points1[index - 1].Y - YMin) * yScale));

@@ -157,16 +157,27 @@ namespace PocketHoundControllerSerial
             if ((packet[0] == (byte)EVRAFEN.Product.CommandIDs.SET_AUDIO_UPLOAD) && (packet.Length > 2))
             {
                 fileMutex.WaitOne();
-                if (buttonLoggingOff.Enabled == true)
+                try
                 {
-                    string[] values = new string[packet.Length - 2];
-                    for (int i = 0; i < values.Length; i++)
+                    if (buttonLoggingOff.Enabled == true)
                     {
-                        values[i] = packet[i + 1].ToString();
+                        string[] values = new string[packet.Length - 2];
+                        for (int i = 0; i < values.Length; i++)
+                        {
+                            values[i] = packet[i + 1].ToString();
+                        }
+                        System.IO.File.AppendAllText(labelFileName.Text, String.Join("\t", values) + Environment.NewLine);
                     }
-                    System.IO.File.AppendAllText(labelFileName.Text, String.Join("\t", values) + Environment.NewLine);
                 }
-                fileMutex.ReleaseMutex();
+                catch (Exception ex)
+                {
+                    buttonLoggingOff_Click(this, EventArgs.Empty);
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+                finally
+                {
+                    fileMutex.ReleaseMutex();
+                }
             }
         }
     }
