@@ -151,23 +151,23 @@ namespace EVRAFEN {
 
             // X axis
             g.DrawLine(axisPen, bottomRectangle.Left, bottomRectangle.Top, bottomRectangle.Right, bottomRectangle.Top);
-            int tickLength = ClientRectangle.Width / 64;
+            int xTickLength = ClientRectangle.Width / 64;
             double n = (XTickAnchor - XMin) / XTickDistance - Math.Floor((XTickAnchor - XMin) / XTickDistance);
             double i;
             for (i = XMin + n; i <= XMax; i += XTickDistance) {
-                g.DrawLine(axisPen, (int)((i - XMin) * xScale + xOrigin), bottomRectangle.Top, (int)((i - XMin) * xScale + xOrigin), bottomRectangle.Top + tickLength);
+                g.DrawLine(axisPen, (int)((i - XMin) * xScale + xOrigin), bottomRectangle.Top, (int)((i - XMin) * xScale + xOrigin), bottomRectangle.Top + xTickLength);
                 StringFormat sf = new StringFormat();
                 sf.Alignment = StringAlignment.Center;
                 string formatString = String.Format("{0}", i);
-                g.DrawString(formatString, font, Brushes.Black, (int)((i - XMin) * xScale + xOrigin), bottomRectangle.Top + tickLength + 5, sf);
+                g.DrawString(formatString, font, Brushes.Black, (int)((i - XMin) * xScale + xOrigin), bottomRectangle.Top + xTickLength + 5, sf);
             }
 
             // Y axis
             g.DrawLine(axisPen, leftRectangle.Right, leftRectangle.Top, leftRectangle.Right, leftRectangle.Bottom);
-            int ticklength = ClientRectangle.Height / 64;
+            int yTickLength = ClientRectangle.Height / 64;
             n = (YTickAnchor - YMin) / YTickDistance - Math.Floor((YTickAnchor - YMin) / YTickDistance);
             for (i = YMin + n; i <= YMax; i += YTickDistance) {
-                g.DrawLine(axisPen, leftRectangle.Right - ticklength, (int)(yOrigin - (i - YMin) * yScale), leftRectangle.Right, (int)(yOrigin - (i - YMin) * yScale));
+                g.DrawLine(axisPen, leftRectangle.Right - yTickLength, (int)(yOrigin - (i - YMin) * yScale), leftRectangle.Right, (int)(yOrigin - (i - YMin) * yScale));
                 StringFormat sf = new StringFormat();
                 sf.Alignment = StringAlignment.Far;
                 sf.LineAlignment = StringAlignment.Center;
